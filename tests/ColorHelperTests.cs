@@ -1,16 +1,18 @@
 using System.Windows.Media;
-using PicturePalette;
 using Xunit;
 
-public class ColorHelperTests
+namespace PicturePalette.Tests
 {
-    [Fact]
-    public void GetNearestWebColor_SnapsToTheNearestWebColor()
+    public class ColorHelperTests
     {
-        Color nearest = ColorHelper.GetNearestWebColor(Color.FromArgb(255, 25, 26, 128));
-        Assert.Equal(Color.FromArgb(255, 0, 51, 153), nearest);
+        [Fact]
+        public void GetNearestWebColor_SnapsToTheNearestWebColor()
+        {
+            Color nearest = ColorHelper.GetNearestWebColor(Color.FromArgb(255, 25, 26, 128));
+            Assert.Equal(Color.FromArgb(255, 0, 51, 153), nearest);
 
-        Color web = Color.FromArgb(255, 204, 102, 255);
-        Assert.Equal(web, ColorHelper.GetNearestWebColor(web));
+            Color web = Color.FromArgb(255, 204, 102, 255);
+            Assert.Equal(web, ColorHelper.GetNearestWebColor(web));
+        }
     }
 }
