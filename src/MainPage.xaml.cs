@@ -62,7 +62,6 @@ namespace PicturePalette
                 var bR = b.Resize(48, 64, WriteableBitmapExtensions.Interpolation.NearestNeighborWithAveragingForDownsampling);
                 foreach (int k in bR.Pixels)
                 {
-                    #region
                     byte A = 255;
                     byte R = (byte)((0xff0000 & k) / 0x10000);
                     byte G = (byte)((0x00ff00 & k) / 0x100);
@@ -113,7 +112,6 @@ namespace PicturePalette
                             break;
                     }
                 }
-                #endregion
                 buttonGetPalette.IsEnabled = true;
             });
         }
