@@ -57,27 +57,27 @@ namespace PicturePalette
                 image.CreateOptions = BitmapCreateOptions.None;
                 image.SetSource(e.ImageStream);
 
-                var hexD = new Dictionary<System.Windows.Media.Color, uint>();
-                var b = new WriteableBitmap(image);
-                var bR = b.Resize(48, 64, WriteableBitmapExtensions.Interpolation.NearestNeighborWithAveragingForDownsampling);
-                foreach (int k in bR.Pixels)
+                var colorCounts = new Dictionary<System.Windows.Media.Color, uint>();
+                var bitmap = new WriteableBitmap(image);
+                var resizedBitmap = bitmap.Resize(48, 64, WriteableBitmapExtensions.Interpolation.NearestNeighborWithAveragingForDownsampling);
+                foreach (int pixel in resizedBitmap.Pixels)
                 {
                     byte A = 255;
-                    byte R = (byte)((0xff0000 & k) / 0x10000);
-                    byte G = (byte)((0x00ff00 & k) / 0x100);
-                    byte B = (byte)(0x0000ff & k);
+                    byte R = (byte)((0xff0000 & pixel) / 0x10000);
+                    byte G = (byte)((0x00ff00 & pixel) / 0x100);
+                    byte B = (byte)(0x0000ff & pixel);
                     var col = System.Windows.Media.Color.FromArgb(A, R, G, B);
                     col = ColorHelper.GetNearestWebColor(col);
                     try
                     {
-                        hexD[col] += 1;
+                        colorCounts[col] += 1;
                     }
                     catch (Exception)
                     {
-                        hexD.Add(col,1);
+                        colorCounts.Add(col,1);
                     }
                 }
-                var hexSorted = hexD.OrderByDescending(entry => entry.Value).Select(entry => entry.Key).Take(6);
+                var hexSorted = colorCounts.OrderByDescending(entry => entry.Value).Select(entry => entry.Key).Take(6);
                 hexColorDisplay1.HexColor = Colors.Black;
                 hexColorDisplay2.HexColor = Colors.Black;
                 hexColorDisplay3.HexColor = Colors.Black;
