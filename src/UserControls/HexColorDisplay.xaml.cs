@@ -9,7 +9,7 @@ namespace PicturePalette
 {
     public partial class HexColorDisplay : UserControl
     {
-        private SolidColorBrush b;
+        private SolidColorBrush brush;
 
         public HexColorDisplay()
         {
@@ -20,19 +20,19 @@ namespace PicturePalette
 
         private void UpdateColor()
         {
-            rectangleColor.SetValue(Rectangle.FillProperty, b);
-            textBlockColor.Text = "#" + b.Color.R.ToString("X2") + b.Color.G.ToString("X2") + b.Color.B.ToString("X2");
+            rectangleColor.SetValue(Rectangle.FillProperty, brush);
+            textBlockColor.Text = "#" + brush.Color.R.ToString("X2") + brush.Color.G.ToString("X2") + brush.Color.B.ToString("X2");
         }
 
         public Color HexColor
         {
             get
             {
-                return b.Color;
+                return brush.Color;
             }
             set
             {
-                b = new SolidColorBrush(value);
+                brush = new SolidColorBrush(value);
                 UpdateColor();
             }
         }
