@@ -146,7 +146,7 @@ namespace PicturePalette
                 cameraViewBrushTransform.Rotation = cam.Orientation;
             }
 
-            if (((int)e.Orientation & (int)PageOrientation.Portrait) == (int)PageOrientation.Portrait)
+            if ((e.Orientation & PageOrientation.Portrait) == PageOrientation.Portrait)
             {
                 Grid.SetRow(PaletteGrid, 1);
                 Grid.SetColumn(PaletteGrid, 0);
